@@ -1,0 +1,6 @@
+public interface FRenderableLayerInterface {
+	/// <summary>
+	/// Receives an int depth from the caller on each update.
+	/// </summary>
+	void Update(int depth);
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+/// <summary>
+/// phase uses UnityEngine.TouchPhase, so it compares directly with Unity's touch phases.
+/// </summary>
+public struct FTouch
+{
+	public int fingerId;
+	public Vector2 position;
+	public Vector2 deltaPosition;
+	public float deltaTime;
+	public int tapCount;
+	public TouchPhase phase;
+}
