@@ -295,12 +295,21 @@ public class ActorManager
 				cs.SetPosition(TileManager.GetVectForTilePosition(cs.gamePosition[0], cs.gamePosition[1]));
 				cs.SetDesiredPosition(cs.GetPosition());
 				cs.goalPosition = cs.GetPosition();
-				if (spl.Length > 4)
+				if (spl.Length > 5)
+				{
+					cs.onFire = spl[5] == "1";
+				}
+				if (spl.Length > 6 && cs.loot != null)
 				{
 					cs.loot.Clear();
-					for (int i = 5; i < spl.Length; i++)
+					string[] lootValue = spl[6].Split('<');
+					if (lootValue[0] != "")
 					{
-						cs.loot.Add(CRMasterGenerator.GetItemByString(spl[i]));
+						cs.loot.Add(CRMasterGenerator.GetItemByString(lootValue[0]));
+						if (lootValue.Length > 1)
+						{
+							cs.loot[0].value = int.Parse(lootValue[1]);
+						}
 					}
 				}
 				return cs;

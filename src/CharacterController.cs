@@ -9,7 +9,7 @@ public class CharacterController : MonoBehaviour
 	private static int lastInput;
 	private static float holdcounter;
 	/// <summary>
-	/// holdcounter grows 2 per second while pressingLeft is still set from the previous frame. It
+	/// holdcounter grows 2 per second while its direction is still held from the previous frame. It
 	/// also decays 1 per second every frame, so about 3 seconds of holding passes this threshold.
 	/// </summary>
 	private static float holdthreshold = 3;
@@ -96,7 +96,7 @@ public class CharacterController : MonoBehaviour
 		if (actions.icright.Value >= 0.5f)
 		{
 			lastInput = (int) ActorDirections.Right;
-			if (InputManager.pressingLeft) {
+			if (InputManager.pressingRight) {
 				holdcounter += Time.deltaTime * 2;
 			}
 			InputManager.pressingRight = true;
@@ -107,8 +107,8 @@ public class CharacterController : MonoBehaviour
 		
 		if (actions.icup.Value >= 0.5f)
 		{
-			lastInput = (int) ActorDirections.Left;
-			if (InputManager.pressingLeft) {
+			lastInput = (int) ActorDirections.Up;
+			if (InputManager.pressingUp) {
 				holdcounter += Time.deltaTime * 2;
 			}
 			InputManager.pressingUp = true;
@@ -119,8 +119,8 @@ public class CharacterController : MonoBehaviour
 		//L Stick
 		if (actions.icdown.Value >= 0.5f)
 		{
-			lastInput = (int) ActorDirections.Up;
-			if (InputManager.pressingLeft) {
+			lastInput = (int) ActorDirections.Down;
+			if (InputManager.pressingDown) {
 				holdcounter += Time.deltaTime * 2;
 			}
 			InputManager.pressingDown = true;

@@ -15,7 +15,7 @@ public class IntroLogo : FContainer
 		logo = new CRObject("intro_logo1");
 		AddChild(logo);
 		animation = new CRAnimation();
-		animation.SetupAnimation("intro_logo", 15, shouldRotate: false);
+		animation.SetupAnimation("intro_logo", 15, loops: false);
 		ListenForUpdate(Update);
 	}
 

@@ -79,7 +79,7 @@ public class Trap : CRObject
 					if (activeRounds <= num)
 					{
 						anim = new CRAnimation();
-						anim.SetupAnimation(array[0], int.Parse(array[1]), shouldRotate: true);
+						anim.SetupAnimation(array[0], int.Parse(array[1]), loops: true);
 						secondaryAnim = null;
 					}
 				}
