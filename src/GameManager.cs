@@ -728,14 +728,15 @@ public class GameManager : FContainer
 	{
 		if (UI_Hud.GetMoney() < altar.cost)
 		{
-			UI_Hud.PopText(TextStrings.GetTextByInt(20) + altar.cost + " " + TextStrings.GetTextByInt(22));
+			UI_Hud.PopText(TextStrings.GetTextByInt(21) + altar.cost + " " + TextStrings.GetTextByInt(22));
 			FSoundManager.PlaySound("fail", 0.1f);
 			return;
 		}
-		string text = TextStrings.GetTextByInt(21);
+		string text = TextStrings.GetTextByInt(20);
 		FXObject fx = new FXObject();
 		if (altar.bonus == 0 && player.HPOG < 20)
 		{
+			fx.CallOUtlineSparkle();
 			player.HPOG = Math.Min(player.HPOG + 2, 20);
 			player.HP = player.HPOG;
 			UI_Hud.BeatHeart();
@@ -760,7 +761,7 @@ public class GameManager : FContainer
 			text = TextStrings.GetTextByInt(53);
 		}
 		UI_Hud.PopText(text);
-		if (text == TextStrings.GetTextByInt(21) || text == TextStrings.GetTextByInt(62))
+		if (text == TextStrings.GetTextByInt(20) || text == TextStrings.GetTextByInt(62))
 		{
 			FSoundManager.PlaySound("fail", 0.1f);
 			return;
