@@ -212,7 +212,7 @@ public class GameManager : FContainer
 			int y0 = n.startY + 1 + UnityEngine.Random.Range(0, 2);
 			int x1 = n.endX - 1 - UnityEngine.Random.Range(0, 2);
 			int y1 = n.endY - 1 - UnityEngine.Random.Range(0, 2);
-			n.set(x0, Math.Max(x0 + 2, x1), y0, Math.Max(y0 + 2, y1));
+			n.set(x0, Math.Min(Math.Max(x0 + 2, x1), mapWidth - 2), y0, Math.Min(Math.Max(y0 + 2, y1), mapHeight - 2));
 			for (int x = n.startX; x <= n.endX; x++)
 			{
 				for (int y = n.startY; y <= n.endY; y++)
