@@ -428,7 +428,7 @@ public class UI_Options : FContainer
         }
 
         bool exit = false;
-        if (CharacterController.escapePress)
+        if (CharacterController.escapePress || InputManager.GetSelectDown())
         {
             exit = true;
         }

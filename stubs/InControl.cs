@@ -1,6 +1,6 @@
 // Stand-in for the InControl input library: player actions read their bound keys through
 // UnityEngine.Input; pad bindings read nothing, as there is no pad. TouchManager hands on the touches
-// that the host sets.
+// that the host sets, and the mouse as a touch.
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using UnityEngine;
@@ -81,9 +81,21 @@ namespace InControl
 	{
 		private static readonly List<Touch> touches = new List<Touch>();
 
-		public static ReadOnlyCollection<Touch> Touches { get { return touches.AsReadOnly(); } }
+		/// <summary>The host's touches; with none, a held left mouse button counts as one touch, as
+		/// InControl's mouse emulation does.</summary>
+		public static ReadOnlyCollection<Touch> Touches
+		{
+			get
+			{
+				if (touches.Count == 0 && Input.GetMouseButton(0))
+				{
+					return new List<Touch> { new Touch { position = Input.mousePosition } }.AsReadOnly();
+				}
+				return touches.AsReadOnly();
+			}
+		}
 
-		public static Touch GetTouch(int index) { return index < touches.Count ? touches[index] : null; }
+		public static Touch GetTouch(int index) { return index < Touches.Count ? Touches[index] : null; }
 
 		/// <summary>The host puts a finger down, moves it, or lifts it (null).</summary>
 		public static void SetTouch(Vector2? position)
