@@ -23,10 +23,10 @@ public static class Example
 		CRSceneManager.playedINtro = false;
 		CRSceneManager.shouldPlayAd = false;
 		GameManager.tutorial = 0;
-		GameManager.currentLevel = 0;
 		UI_Hud.TOUCHSCREEN = false;
 		UnityEngine.Random.InitState(seed);
 		PlayerPrefs.SetFolder(prefs);
+		GameManager.currentLevel = GameManager.SavedLevel();
 		Application.platform = platform == null ? RuntimePlatform.LinuxPlayer : (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), platform);
 		Host.RegisterScene("futile", typeof(Futile), typeof(CRSceneManager), typeof(InputManager), typeof(CharacterController), typeof(SaveLoadHandler));
 		Host.RegisterScene("adscene", typeof(AdManager));

@@ -10,7 +10,10 @@ using UnityEngine;
 /// </summary>
 public class GameManager : FContainer
 {
-	public static int currentLevel = 0;
+	/// <summary>
+	/// The scene start reads it before any GameManager exists, so it starts as the saved run's level.
+	/// </summary>
+	public static int currentLevel = SavedLevel();
 	public static CRActor gameOver;
 	public static CRActor win;
 	public static bool NEWLEVEL;
@@ -81,6 +84,15 @@ public class GameManager : FContainer
 			NewGame();
 		}
 		ListenForUpdate(Update);
+	}
+
+	/// <summary>
+	/// The level of the saved run, 0 without one.
+	/// </summary>
+	public static int SavedLevel()
+	{
+		SaveLoadHandler.ReadData();
+		return SaveLoadHandler.HasSaveData() ? int.Parse(SaveLoadHandler.currentData.Split(';')[0]) : 0;
 	}
 
 	static void ResetFade()

@@ -12,7 +12,7 @@ namespace UnityEngine.Advertisements
 
 	public static class Advertisement
 	{
-		public const int AdFrames = 30;
+		public const int AdFrames = 120;
 		private static int showUntilFrame = -1;
 		public static bool isInitialized { get; private set; }
 		public static bool isShowing { get { return Host.frameCount < showUntilFrame; } }

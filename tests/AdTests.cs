@@ -1,0 +1,54 @@
+using UnityEngine;
+using Xunit;
+
+public class AdTests
+{
+	static void DieAndReturn()
+	{
+		Play.Alone();
+		Play.Player.HP = 1;
+		CRActor e = GameManager.SpawnActor("actor_axolotl", Play.Tile[0] + 1, Play.Tile[1]);
+		e.ai = CRMasterGenerator.GetAIByString("ai_chase");
+		Play.Keys("Right", "wait:300", "Return");
+	}
+
+	[Fact]
+	public void OnMobileANewGameAfterDeathGoesThroughTheAdScene()
+	{
+		Play.Start(1, "Android");
+		DieAndReturn();
+		Assert.Equal(Host.SceneIndex("adscene"), Host.loadedLevel);
+		Assert.Contains("[placeholder ad", Example.Screen());
+		Example.Step("wait:120");
+		Assert.Equal(0, Host.loadedLevel);
+		Assert.DoesNotContain("[placeholder ad", Example.Screen());
+		Assert.Equal(1, GameManager.currentLevel);
+		Assert.Null(GameManager.gameOver);
+		Assert.Equal(10, Play.Player.HP);
+	}
+
+	[Fact]
+	public void OnDesktopNothingDiverts()
+	{
+		Play.Start();
+		DieAndReturn();
+		Assert.Equal(0, Host.loadedLevel);
+		Assert.Equal(1, GameManager.currentLevel);
+		Assert.DoesNotContain("[placeholder", Example.Screen());
+	}
+
+	[Fact]
+	public void TheBannerShowsFromLevelThreeOnMobile()
+	{
+		Play.Start(1, "Android");
+		string prefs = Play.prefs;
+		Example.Step("wait:30");
+		Assert.DoesNotContain("[placeholder banner", Example.Screen());
+		GameManager.currentLevel = 3;
+		GameManager.SavdedGame();
+		Play.Start(1, "Android", prefs);
+		Assert.Equal(3, GameManager.currentLevel);
+		Example.Step("wait:60");
+		Assert.Contains("[placeholder banner: bannerPlacement at BOTTOM_CENTER]", Example.Screen());
+	}
+}
