@@ -3,20 +3,12 @@ using Xunit;
 
 public class AdTests
 {
-	static void DieAndReturn()
-	{
-		Play.Alone();
-		Play.Player.HP = 1;
-		CRActor e = GameManager.SpawnActor("actor_axolotl", Play.Tile[0] + 1, Play.Tile[1]);
-		e.ai = CRMasterGenerator.GetAIByString("ai_chase");
-		Play.Keys("Right", "wait:300", "Return");
-	}
-
 	[Fact]
 	public void OnMobileANewGameAfterDeathGoesThroughTheAdScene()
 	{
 		Play.Start(1, "Android");
-		DieAndReturn();
+		Play.Die();
+		Play.Keys("Return");
 		Assert.Equal(Host.SceneIndex("adscene"), Host.loadedLevel);
 		Assert.Contains("[placeholder ad", Example.Screen());
 		Example.Step("wait:120");
@@ -31,7 +23,8 @@ public class AdTests
 	public void OnDesktopNothingDiverts()
 	{
 		Play.Start();
-		DieAndReturn();
+		Play.Die();
+		Play.Keys("Return");
 		Assert.Equal(0, Host.loadedLevel);
 		Assert.Equal(1, GameManager.currentLevel);
 		Assert.DoesNotContain("[placeholder", Example.Screen());

@@ -3,21 +3,12 @@ using Xunit;
 
 public class EndTests
 {
-	static void Die()
-	{
-		Play.Alone();
-		Play.Player.HP = 1;
-		CRActor e = GameManager.SpawnActor("actor_axolotl", Play.Tile[0] + 1, Play.Tile[1]);
-		e.ai = CRMasterGenerator.GetAIByString("ai_chase");
-		Play.Keys("Right", "wait:300");
-	}
-
 	[Fact]
 	public void DeathEndsTheRunWithTheKillerLevelAndScore()
 	{
 		Play.Start();
 		GameManager.score = 7;
-		Die();
+		Play.Die();
 		Assert.NotNull(GameManager.gameOver);
 		Assert.Equal(-1, GameManager.currentLevel);
 		string screen = Example.Screen();
@@ -34,7 +25,7 @@ public class EndTests
 		UI_Hud.ManuallySetCacao(30);
 		UI_Hud.AddKey();
 		GameManager.SavdedGame();
-		Die();
+		Play.Die();
 		Play.Keys("Return", "wait:5");
 		Assert.NotSame(first, Play.Game);
 		Assert.Null(GameManager.gameOver);

@@ -46,6 +46,16 @@ static class Play
 		Keys("Right");
 	}
 
+	/// <summary>A chasing axolotl beside a player with 1 HP, a bump, and the death plays out.</summary>
+	public static void Die()
+	{
+		Alone();
+		Player.HP = 1;
+		CRActor e = GameManager.SpawnActor("actor_axolotl", Tile[0] + 1, Tile[1]);
+		e.ai = CRMasterGenerator.GetAIByString("ai_chase");
+		Keys("Right", "wait:300");
+	}
+
 	/// <summary>Removes every actor but the player, so a test's turn is the player's alone.</summary>
 	public static void Alone()
 	{
