@@ -122,7 +122,6 @@ public class GameManager : FContainer
 		{
 			UI_Hud.UseKeys();
 		}
-		UI_Hud.ShowUIGO();
 		player = MakePlayer();
 		BuildLevel();
 		if (tutorial == 0)
