@@ -387,24 +387,12 @@ public class GameManager : FContainer
 		{
 			int x = UnityEngine.Random.Range(room.startX, room.endX + 1);
 			int y = UnityEngine.Random.Range(room.startY, room.endY + 1);
-			if (!map.IsSpecial(x, y) && ActorAt(x, y) == null)
+			if (!map.IsSpecial(x, y) && !ActorManager.CheckActorCollision(null, x, y))
 			{
 				return new int[] { x, y };
 			}
 		}
 		return map.GetRandomOPenSpot();
-	}
-
-	static CRActor ActorAt(int x, int y)
-	{
-		foreach (CRActor a in ActorManager.GetActorsList())
-		{
-			if (a.desiredGamePosition[0] == x && a.desiredGamePosition[1] == y)
-			{
-				return a;
-			}
-		}
-		return null;
 	}
 
 	public static CRActor SpawnActor(string key, int x, int y)
