@@ -23,7 +23,7 @@ public class ItemTests
 		Assert.Same(sword, Play.Player.GetWeapon());
 		Assert.Equal("item_knife", GameManager.GetItemAtSpot(t[0], t[1]).spawn);
 		Assert.NotSame(knife, GameManager.GetItemAtSpot(t[0], t[1]));
-		Assert.True(Play.Player.pickup || Play.Player.GetGameSprite() != null);
+		Assert.Contains("item_macuahuitl", Example.Screen());
 
 		Play.Game.map.items.Clear();
 		Item armor = Drop("item_basicarmor", t[0], t[1]);
