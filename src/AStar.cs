@@ -168,9 +168,9 @@ public class AStar : FNode
 					for (int i = 0; i < newPoints.Count; i++)
 					{
 						AStarNode potentialNode = new AStarNode(newPoints[i], _end);
-						if (!TiledataAlreadyInOpenList(potentialNode, openNodes))
+						if (!TiledataAlreadyInClosedList(potentialNode, closedNodes))
                         {
-							if (TiledataAlreadyInClosedList(potentialNode, closedNodes) == false)
+							if (TiledataAlreadyInOpenList(potentialNode, openNodes) == false)
 							{
 								potentialNode.addParent(currentNode);
 								// Each step costs 25, while h charges 26 per tile. For example,

@@ -160,8 +160,8 @@ public class ActorManager
 	}
 
 	/// <summary>
-	/// Before removal, any creature this actor is stuck to gets its movement cost restored to this
-	/// actor's base cost and is unstuck. Otherwise it would stay pinned after the level is cleared.
+	/// Before removal, any creature this actor is stuck to gets its movement cost restored to its
+	/// own base cost and is unstuck. Otherwise it would stay pinned after the level is cleared.
 	/// </summary>
 	public static void DeleteAllActors()
 	{
@@ -171,7 +171,7 @@ public class ActorManager
 			{
 				if (ActorManager.actors[i].sticker != null)
 				{
-					ActorManager.actors[i].sticker.movementCost = ActorManager.actors[i].movementCostOG;
+					ActorManager.actors[i].sticker.movementCost = ActorManager.actors[i].sticker.movementCostOG;
 					ActorManager.actors[i].sticker.stuck = false;
 					ActorManager.actors[i].sticker = null;
 				}
@@ -194,7 +194,7 @@ public class ActorManager
 			{
 				if (ActorManager.actors[i].sticker != null)
 				{
-					ActorManager.actors[i].sticker.movementCost = ActorManager.actors[i].movementCostOG;
+					ActorManager.actors[i].sticker.movementCost = ActorManager.actors[i].sticker.movementCostOG;
 					ActorManager.actors[i].sticker.stuck = false;
 					ActorManager.actors[i].sticker = null;
 				}
@@ -444,25 +444,25 @@ public class ActorManager
 		if (yy < 0)
 		{
 			minY -= len;
-			maxX += hwid;
+			maxX += hwid + 1;
 			minX -= hwid;
 		}
 		else if (yy > 0)
 		{
 			maxY += len + 1;
-			maxX += hwid;
+			maxX += hwid + 1;
 			minX -= hwid;
 		}
 		if (xx < 0)
 		{
 			minX -= len;
-			maxY += hwid;
+			maxY += hwid + 1;
 			minY -= hwid;
 		}
 		else if (xx > 0)
 		{
 			maxX += len + 1;
-			maxY += hwid;
+			maxY += hwid + 1;
 			minY -= hwid;
 		}
 		int maxt = a.GetWeapon().GetWeapon().maxTargets;
@@ -1229,7 +1229,7 @@ public class ActorManager
 				deaths.Add(ActorManager.actors[i]);
 				if (ActorManager.actors[i].sticker != null)
 				{
-					ActorManager.actors[i].sticker.movementCost = ActorManager.actors[i].movementCostOG;
+					ActorManager.actors[i].sticker.movementCost = ActorManager.actors[i].sticker.movementCostOG;
 					ActorManager.actors[i].sticker.stuck = false;
 					ActorManager.actors[i].sticker = null;
 				}
@@ -1387,7 +1387,7 @@ public class ActorManager
 				deaths.Add(ActorManager.actors[i]);
 				if (ActorManager.actors[i].sticker != null)
 				{
-					ActorManager.actors[i].sticker.movementCost = ActorManager.actors[i].movementCostOG;
+					ActorManager.actors[i].sticker.movementCost = ActorManager.actors[i].sticker.movementCostOG;
 					ActorManager.actors[i].sticker.stuck = false;
 					ActorManager.actors[i].sticker = null;
 				}

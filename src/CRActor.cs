@@ -255,13 +255,12 @@ public class CRActor : CRMovementObject
 
 	}
 	/// <summary>
-	/// Hides the weapon sprite only on entering the stand state; needs a weapon with a weapon
-	/// payload.
+	/// Hides the weapon sprite only on entering the stand state.
 	/// </summary>
 	public void SetStand(){
 		if(currentANimation!=1)
 		{
-			if(weapon.GetWeapon().attackSprite != null){
+			if(GetAttackSprite() != null){
 				weapon.GetWeapon().attackSprite.Hide();
 			}
 		}
@@ -388,7 +387,7 @@ public class CRActor : CRMovementObject
 		// Win hold overrides every other state, including death.
 		if(GameManager.win != null){
 			if(currentANimation!=7){
-				if(weapon.GetWeapon().attackSprite != null){
+				if(GetAttackSprite() != null){
 					weapon.GetWeapon().attackSprite.Hide();
 				}
 				currentANimation = 7;
@@ -397,7 +396,7 @@ public class CRActor : CRMovementObject
 		}
 		else if(dead == true){
 			if(currentANimation != 6){
-				if(weapon.GetWeapon().attackSprite != null){
+				if(GetAttackSprite() != null){
 					weapon.GetWeapon().attackSprite.Hide();
 				}
 				currentANimation = 6;
@@ -416,7 +415,7 @@ public class CRActor : CRMovementObject
 			return;
 		}else if(pickup==true){
 			if(currentANimation!=5){
-				if(weapon.GetWeapon().attackSprite != null){
+				if(GetAttackSprite() != null){
 					weapon.GetWeapon().attackSprite.Hide();
 				}
 				currentANimation = 5;
@@ -430,7 +429,7 @@ public class CRActor : CRMovementObject
 		else if(goalPosition != GetPosition() || idleJump > 0){
 
 			if(currentANimation != 3){
-				if(weapon.GetWeapon().attackSprite != null){
+				if(GetAttackSprite() != null){
 					weapon.GetWeapon().attackSprite.Hide();
 				}
 				gamesprite.jump.ResetAnimation();
@@ -609,7 +608,7 @@ public class CRActor : CRMovementObject
 				return;
 			}
 			if(currentANimation!=2){
-				if(weapon.GetWeapon().attackSprite != null){
+				if(GetAttackSprite() != null){
 					weapon.GetWeapon().attackSprite.Hide();
 				}
 				SetGamespriteToOrigin();

@@ -20,15 +20,15 @@ public class CRCollider: FNode
 
             //need attempt at figuring out the max distance away I need to be
             int desiredDistance = 0;
-            // Search radius in grid steps is four times the object's larger side in tiles, e.g. a
-            // 32-wide object with 16-pixel tiles checks up to 8 steps away by Manhattan distance.
-            if (myObject.width > myObject.height)
+            // Search radius in grid steps is four times the larger side of the two objects in tiles,
+            // e.g. a 32-wide object with 16-pixel tiles checks up to 8 steps away by Manhattan distance.
+            if (Mathf.Max(myObject.width, otherObject.width) > Mathf.Max(myObject.height, otherObject.height))
             {
-                desiredDistance = (int)(myObject.width / CRSceneManager.tileWidth) * 4;
+                desiredDistance = (int)(Mathf.Max(myObject.width, otherObject.width) / CRSceneManager.tileWidth) * 4;
             }
             else
             {
-                desiredDistance = (int)(myObject.height / CRSceneManager.tileWidth) * 4;
+                desiredDistance = (int)(Mathf.Max(myObject.height, otherObject.height) / CRSceneManager.tileWidth) * 4;
             }
 
 

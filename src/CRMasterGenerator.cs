@@ -359,7 +359,7 @@ public class CRMasterGenerator : FNode
 			actor.SetBaseAlpha (0f);
 			actor.SetGameSprite ("actor_wizard_stand");
 			actor.GetGameSprite ().y = (actor.GetGameSprite ().height / 2f) - (actor.height/2f)+2f;
-			actor.SetupAnimations ("actor_wizard_stand", "actor_wizard_idle", 6, "actor_wizard_attack", 6, "actor_wizard_jump", 4, "actor_wizardn_jump", 6);
+			actor.SetupAnimations ("actor_wizard_stand", "actor_wizard_idle", 6, "actor_wizard_attack", 6, "actor_wizard_jump", 4, "actor_wizard_jump", 6);
 			actor.loot = new List<Item> ();
 
 			Item aLoot = null;
@@ -988,7 +988,7 @@ public class CRMasterGenerator : FNode
 			weapon.power = 1;
 			// A length of 2 lets the spear reach two tiles.
 			weapon.length = 2;
-			weapon.name = "Macuahuitl";
+			weapon.name = "Tepoztopilli";
 			weapon.attackSprite = new AttackSprite ("attack_spear");
 		} else if (str == "weapon_sling") {
 			weapon.power = 1;

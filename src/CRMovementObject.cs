@@ -77,7 +77,10 @@ public class CRMovementObject : CRInteractable
 
 		float xDist = Mathf.Abs(v.x - x);
 		float yDist = Mathf.Abs(v.y - y);
-		// If v equals the position this divides by zero, and the knockback becomes NaN.
+		// A point at the position itself gives no direction, so there is no knockback.
+		if (xDist + yDist == 0) {
+			return;
+		}
 		float combined = 100 / (xDist + yDist);
 
 		float percentX = xDist * combined;

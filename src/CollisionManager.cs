@@ -37,7 +37,7 @@ public class CollisionManager
                 int numsteps = 10;
 
 				for (int i = 1; i < numsteps; i++) {
-					startPosition = myObject.IntermediatePoint (startPosition, lastPosition, ((i) *.1f));
+					startPosition = myObject.IntermediatePoint (result, lastPosition, ((i) *.1f));
                     myDesiredBounds = new Rect(startPosition.x - myObject.width / 2.0f, startPosition.y - myObject.height / 2.0f, myObject.width, myObject.height);
 
                     if (myDesiredBounds.CheckIntersect(otherObject.BoundingBox()) == true)

@@ -372,9 +372,9 @@ public class TileManager
 		{
 			return true;
 		}
-		int num5 = Mathf.Abs(xx - tiles[0, 0].gamePosition[0]);
-		int num6 = Mathf.Abs(yy - tiles[0, 0].gamePosition[1]);
-		if (num5 < num && num6 < num2)
+		int num5 = xx - tiles[0, 0].gamePosition[0];
+		int num6 = yy - tiles[0, 0].gamePosition[1];
+		if (num5 >= 0 && num5 < num && num6 >= 0 && num6 < num2)
 		{
 			return true;
 		}

@@ -47,11 +47,18 @@ public static class VectorUtils {
     S = DCx * ACy - DCy * ACx;
     T = BAx * ACy - BAy * ACx;
     
-    // Parallel lines count as intersecting only when a numerator is zero. In that case S and T are
-    // returned as raw numerators, not fractions.
+    // Parallel lines count as intersecting only when a numerator is zero, that is when they are
+    // collinear. Then S is the first point of AB, from A on, that CD covers, and T is that point's
+    // fraction along CD, so both lie in 0..1 only when the segments overlap.
     if (denom == 0) {
-      if (S == 0 || T == 0)
+      if (S == 0 || T == 0) {
+        float BA2 = BAx * BAx + BAy * BAy;
+        float SC = -(ACx * BAx + ACy * BAy) / BA2;
+        float SD = ((D.x - A.x) * BAx + (D.y - A.y) * BAy) / BA2;
+        S = Mathf.Max(0, Mathf.Min(SC, SD));
+        T = (S - SC) / (SD - SC);
         return true;
+      }
       return false;
     }
     S = S / denom;

@@ -46,8 +46,9 @@ public static class WTUtils {
     for (int i = 0; i < polygonVertices.Length; i++) {
       Vector2 p1 = polygonVertices[i];
       Vector2 p2 = polygonVertices[(i+1)%polygonVertices.Length];
-      // Horizontal edges run along the ray and would be reported as parallel anyway.
-      if (p1.y == p2.y) continue;
+      // Only edges with one end above the ray's line and one at or below it count, so a vertex on
+      // the ray is crossed once; horizontal edges run along the ray and never count.
+      if ((p1.y > p.y) == (p2.y > p.y)) continue;
       if (IntersectLineSegments(p,extreme, polygonVertices[i], polygonVertices[(i+1)%polygonVertices.Length])) {
         num++;
       }

@@ -111,4 +111,48 @@ public class TurnTests
 		Assert.True(GameManager.CheckWallCollision(left[0] - 1, y));
 		Assert.Equal(new[] { wall - 1, y }, GameManager.GetSpotInDirectionAtWall(wall - 1, y, 3));
 	}
+
+	[Fact]
+	public void PathsTakeTheShortestRoute()
+	{
+		// y 2: ####.#
+		// y 1: .S....
+		// y 0: ....#E   the way along row 1 is 5 steps; the open column at x 4 tempts a longer one.
+		string[] rows = { "####.#", ".S....", "....#E" };
+		TileData[,] data = new TileData[6, 3];
+		for (int x = 0; x < 6; x++)
+		{
+			for (int y = 0; y < 3; y++)
+			{
+				data[x, y] = new TileData();
+				data[x, y].collide = rows[2 - y][x] == '#';
+			}
+		}
+		System.Collections.Generic.List<int[]> path = new AStar().GenerateTileDataBasedPaths(new[] { 1, 1 }, new[] { 5, 0 }, data);
+		Assert.Equal(5, path.Count);
+		Assert.Equal(new[] { 5, 0 }, path[4]);
+	}
+
+	[Fact]
+	public void OnlyTilesInsideTheWindowCountAsInView()
+	{
+		Play.Start();
+		Play.Teleport(GameManager.mapWidth - 1, GameManager.mapHeight - 1);
+		int left = GameManager.mapWidth - 1 - TileManager.ArrayWidth();
+		int bottom = GameManager.mapHeight - 1 - TileManager.ArrayHeight();
+		Assert.True(TileManager.PointInCamera(left, bottom));
+		Assert.False(TileManager.PointInCamera(left - 1, bottom));
+		Assert.False(TileManager.PointInCamera(left, bottom - 1));
+		Assert.False(TileManager.PointInCamera(left + TileManager.ArrayWidth(), bottom));
+	}
+
+	[Fact]
+	public void AnActorWithoutAWeaponStillAnimates()
+	{
+		Play.Start();
+		CRActor e = Beside("actor_axolotl", null);
+		e.RemoveWeapon();
+		Play.Keys("wait:10");
+		Assert.Contains("actor_axolotl_idle", Example.Screen());
+	}
 }
