@@ -4,9 +4,9 @@ using UnityEngine.Advertisements;
 
 /// <summary>
 /// Ad scene: shows one full-screen ad once ready, then returns to the game scene when it closes or
-/// errors.
+/// errors, or when no ad is ready within five seconds.
 /// </summary>
-public class AdManager : MonoBehaviour
+public class AdManager : MonoBehaviour, IUnityAdsListener
 {
         public static string gameId = "1234567";
         public static string googleID = "YOUR_ANDROID_GAME_ID";
@@ -19,7 +19,7 @@ public class AdManager : MonoBehaviour
          void Start()
         {
 
-
+        Advertisement.AddListener(this);
         if (!Advertisement.isInitialized)
         {
             InitializeAdsScript();
@@ -31,7 +31,7 @@ public class AdManager : MonoBehaviour
 
         /// <summary>
         /// Polls every frame until an ad is ready, then waits for it to finish before leaving the
-        /// scene.
+        /// scene. With no ad ready after five seconds (offline, or a wrong game id) it leaves at once.
         /// </summary>
         void Update()
         {
@@ -41,6 +41,10 @@ public class AdManager : MonoBehaviour
 
 
             ShowAd();
+            if (!showing && Time.timeSinceLevelLoad > 5f)
+            {
+                OnUnityAdsDidError("no ad ready");
+            }
         }
         else
         {
@@ -63,7 +67,16 @@ public class AdManager : MonoBehaviour
             }
         }
 
-    void OnUnityAdsDidError(string message)
+    void OnDestroy()
+    {
+        Advertisement.RemoveListener(this);
+    }
+
+    public void OnUnityAdsReady(string placementId)
+    {
+    }
+
+    public void OnUnityAdsDidError(string message)
     {
         // Log the error.
         Debug.Log(message);
@@ -71,7 +84,7 @@ public class AdManager : MonoBehaviour
         SceneManager.UnloadScene(1);
     }
 
-    void OnUnityAdsDidStart(string placementId)
+    public void OnUnityAdsDidStart(string placementId)
     {
         // Optional actions to take when the end-users triggers an ad.
     }

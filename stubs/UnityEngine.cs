@@ -393,11 +393,12 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>Replaces the loaded scene's components with new ones of the scene at index.</summary>
+		/// <summary>Replaces the loaded scene's components (OnDestroy first) with new ones of the scene at index.</summary>
 		public static void LoadScene(int index)
 		{
 			pendingLoad = -1;
 			coroutines.Clear();
+			foreach (MonoBehaviour c in components.ToArray()) Call(c, "OnDestroy");
 			components.Clear();
 			loadedLevel = index;
 			Time.timeSinceLevelLoad = 0f;
