@@ -16,7 +16,7 @@ public class CRAnimation
 
 	/// <summary>
 	/// Values below -1 mean not started; RunAnimation raises them to -1 so the first step lands on
-	/// frame 0.
+	/// frame 0, or, running backwards, to one past the end so the first step lands on the last frame.
 	/// </summary>
 	int currentIndex=-99;
 
@@ -38,14 +38,14 @@ public class CRAnimation
 
 	public bool Broken()
 	{
-		//just check for first frame
+		//just check for first frame, or the still image named by the base name alone
 		if (broken >= 2) {
 			return true;
 		} else {
 
 			//so we dont reload this everytime
 			if (broken == 0) {
-				if (Futile.atlasManager.HasAtlasElement (animString + "1")) {
+				if (Futile.atlasManager.HasAtlasElement (numFrames == 0 ? animString : animString + "1")) {
 					broken = 1;
 				} else {
 					broken = 2;
@@ -116,6 +116,11 @@ public class CRAnimation
 		if (frames == null)
 		{
 			AllocateFrames();
+			// A broken animation allocates no frames and is never drawn, so there is nothing to insert into.
+			if (frames == null)
+			{
+				return;
+			}
 		}
 
 		// Create new array with an increase in size by 1 from original array
@@ -274,7 +279,7 @@ public class CRAnimation
 
         if (currentIndex < -1)
         {
-            currentIndex = -1;
+            currentIndex = direction < 0 ? frames.Length : -1;
         }
 
         // frameCount grows by 60 per second, so speed 8 advances about 7.5 frames per second

@@ -18,9 +18,7 @@ public class DeathGasFX : FXObject
 
 	public DeathGasFX(Vector2 origin, Vector2 goal)
 	{
-		// start is still zero here because it is assigned further down, so this compares against
-		// the world origin.
-		if(goal.x < start.x)
+		if(goal.x < origin.x)
 		{
 			rotation *= -1;
 		}

@@ -152,7 +152,7 @@ public class FXObject: FContainer
             if (endAnimByFrame > -1)
             {
                 frameIndex = (frameIndex + 1) % numFrames;
-                if (frameIndex != 0)
+                if (frameIndex != 0 || repeat)
                 {
                     sprite.element = frames[frameIndex];
                 }

@@ -802,6 +802,8 @@ public class InputManager : MonoBehaviour
                 wasPressingLeft = true;
                 
                 downPressLeft = true;
+                
+                upPressLeft = false;
 
             }else{
                 
@@ -841,6 +843,8 @@ public class InputManager : MonoBehaviour
                 wasPressingRight = true;
                 
                 downPressRight = true;
+                
+                upPressRight = false;
 
 
             }else{
@@ -878,6 +882,7 @@ public class InputManager : MonoBehaviour
                 pressingUp = true;
                 wasPressingUp = true;
                 downPressUp = true;
+                upPressUp = false;
 
 
             }else{
@@ -902,6 +907,7 @@ public class InputManager : MonoBehaviour
                 pressingDown = true;
                 wasPressingDOwn = true;
                 downPressDown = true;
+                upPressDown = false;
 
 
             }else{
@@ -928,6 +934,7 @@ public class InputManager : MonoBehaviour
                 pressingA = true;
                 wasPRessingA = true;
                 downPressA = true;
+                upPressA = false;
 
 
             }else{
@@ -952,6 +959,7 @@ public class InputManager : MonoBehaviour
                 pressingB = true;
                 wasPRessingB = true;
                 downPressB = true;
+                upPressB = false;
 
 
             }else{
@@ -976,6 +984,7 @@ public class InputManager : MonoBehaviour
                 pressingX = true;
                 wasPRessingX = true;
                 downPressX = true;
+                upPressX = false;
 
 
             }else{
@@ -1000,6 +1009,7 @@ public class InputManager : MonoBehaviour
                 pressingY = true;
                 wasPRessingY = true;
                 downPressY = true;
+                upPressY = false;
 
 
             }else{
@@ -1060,6 +1070,8 @@ public class InputManager : MonoBehaviour
                 wasPressingStart = true;
                 
                 downPressStart = true;
+                
+                upPressStart = false;
 
 
             }else{
@@ -1098,6 +1110,8 @@ public class InputManager : MonoBehaviour
                 wasPressingL = true;
                 
                 downPressL = true;
+                
+                upPressL = false;
 
 
             }else{
@@ -1126,6 +1140,7 @@ public class InputManager : MonoBehaviour
                 pressingR = true;
                 wasPressingR = true;
                 downPressR = true;
+                upPressR = false;
 
 
             }else{
@@ -1143,7 +1158,31 @@ public class InputManager : MonoBehaviour
                 upPressR = false;            
             }
         }
-        
+
+        // Player two's held, just-pressed and just-released flags.
+        P2Edge(P2PressingLeft(), ref p2pressingLeft, ref p2downPressLeft, ref p2upPressLeft);
+        P2Edge(P2PressingRight(), ref p2pressingRight, ref p2downPressRight, ref p2upPressRight);
+        P2Edge(P2PressingUp(), ref p2pressingUp, ref p2downPressUp, ref p2upPressUp);
+        P2Edge(P2PressingDown(), ref p2pressingDown, ref p2downPressDown, ref p2upPressDown);
+        P2Edge(P2PressingA(), ref p2pressingA, ref p2downPressA, ref p2upPressA);
+        P2Edge(P2PressingB(), ref p2pressingB, ref p2downPressB, ref p2upPressB);
+        P2Edge(P2PressingX(), ref p2pressingX, ref p2downPressX, ref p2upPressX);
+        P2Edge(P2PressingY(), ref p2pressingY, ref p2downPressY, ref p2upPressY);
+        P2Edge(P2PressingL(), ref p2pressingL, ref p2downPressL, ref p2upPressL);
+        P2Edge(P2PressingR(), ref p2pressingR, ref p2downPressR, ref p2upPressR);
+        P2Edge(P2PressingStart(), ref p2pressingStart, ref p2downPressStart, ref p2upPressStart);
+        P2Edge(P2PressingSelect(), ref p2pressingSelect, ref p2downPressSelect, ref p2upPressSelect);
+    }
+
+    /// <summary>
+    /// pressing still holds last frame's state when this runs, so down and up are true for one
+    /// frame only.
+    /// </summary>
+    private static void P2Edge(bool now, ref bool pressing, ref bool down, ref bool up)
+    {
+        down = now && !pressing;
+        up = !now && pressing;
+        pressing = now;
     }
     
 }

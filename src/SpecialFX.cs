@@ -382,6 +382,7 @@ public class SpecialFX : FContainer
         }
        
         Emote e = new Emote(str);
+        e.owner = a;
         e.sortZ = 99;
         c.AddChild(e);
         Vector2 p = TileManager.GetVectForTilePosition(a.desiredGamePosition[0], a.desiredGamePosition[1]);
@@ -521,7 +522,6 @@ public class SpecialFX : FContainer
         x.prevShader = ob.GetShader();
         ob.SetShader(FShader.SolidColored);
         ob.SetColor(color);
-        flashers.Add(x);
     }
 
     /// <summary>

@@ -465,6 +465,9 @@ public class UI_Hud : FContainer
 	}
 
 	public void HandleShowUI() {
+		// Update draws the life and armor bars again only when these differ from the actor's.
+		hpTracker = -99;
+		armTracker = -99;
 
 		key.isVisible = true;
 		weaponSlot.isVisible = true;
@@ -548,7 +551,7 @@ public class UI_Hud : FContainer
 	public static void ManuallySetCacao(int i) {
 		money = i;
 		if (money < 0) money = 0;
-		instance.clabel.SetText("$" + i);
+		instance.clabel.SetText("$" + money);
 		SpecialFX.ShakeObject(instance.cacao, 2);
 	}
 	public static void BeatHeart() {
